@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BrownianMotionScript : MonoBehaviour {
+  public float Magnitude = 9.8f;
+
+  void FixedUpdate() {
+    // A fresh random push inside a sphere of radius Magnitude every physics step.
+    Vector3 a = Random.insideUnitSphere * Magnitude;
+    rigidbody.AddForce(a);
+  }
+}
