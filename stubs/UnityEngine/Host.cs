@@ -42,6 +42,7 @@ public static class Host {
   public static void Load(Action build) {
     foreach (GameObject o in objects.ToList()) Kill(o);
     calls.Clear();
+    doomed.Clear();
     touching.Clear();
     lines.Clear();
     Time.time = 0;
