@@ -38,7 +38,8 @@ public class iTween : MonoBehaviour {
   }
 
   static void SetColor(GameObject o, Color color) {
+    Light l = o.GetComponent<Light>();
     if (o.renderer && o.renderer.material) o.renderer.material.color = color;
-    else if (o.GetComponent<Light>()) o.GetComponent<Light>().color = color;
+    else if (l) l.color = color;
   }
 }

@@ -118,15 +118,17 @@ public static class Host {
 
   static bool Runs(MonoBehaviour b, bool started) => b && b.enabled && b.gameObject.active && b.gameObject.InScene && b.started == started;
 
-  internal static IEnumerable<SphereCollider> Colliders() =>
-    objects.Where(o => o.InScene && o.active).SelectMany(o => o.components.OfType<SphereCollider>()).Where(c => c.enabled);
+  // Active scene objects.
+  internal static IEnumerable<GameObject> Live() => objects.Where(o => o.InScene && o.active);
+
+  internal static IEnumerable<SphereCollider> Colliders() => Live().SelectMany(o => o.components.OfType<SphereCollider>()).Where(c => c.enabled);
 
   // Calls the named method, private too, where the behaviour has it.
   internal static void Call(MonoBehaviour b, string method, params object[] args) =>
     b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
 
   static void PhysicsStep() {
-    foreach (Rigidbody r in objects.Where(o => o.InScene && o.active).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
+    foreach (Rigidbody r in Live().SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
       r.transform.position = r.transform.position + r.velocity * Physics.step;
     List<SphereCollider> colliders = Colliders().ToList();
     var now = new HashSet<(Collider, Collider)>();

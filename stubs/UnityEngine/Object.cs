@@ -118,7 +118,7 @@ public class GameObject : Object {
   }
 
   public static GameObject[] FindGameObjectsWithTag(string tag) =>
-    Host.objects.Where(o => o.InScene && o.active && o.tag == tag).ToArray();
+    Host.Live().Where(o => o.tag == tag).ToArray();
 }
 
 public class Transform : Component {
