@@ -109,10 +109,10 @@ public class ColonistScript : MonoBehaviour {
     // Starts at MaxValue so any object wins; returns null when none carry the tag.
     float closestDistance = float.MaxValue;
     Vector3 position = t.position;
-    foreach (GameObject o0 in objects) {
-      float distance = Vector3.Distance(o0.transform.position, position);
+    foreach (GameObject candidate in objects) {
+      float distance = Vector3.Distance(candidate.transform.position, position);
       if (distance < closestDistance) {
-	closest = o0;
+	closest = candidate;
 	closestDistance = distance;
       }
     }

@@ -108,12 +108,12 @@ public class PlayerScript : MonoBehaviour {
     GameObject nearest = null;
     float closestDistance = float.MaxValue;
     Vector3 position = o.transform.position;
-    foreach (GameObject o0 in list) {
-      if (o0 == null) continue;
-      float distance = Vector3.Distance(o0.transform.position, position);
+    foreach (GameObject candidate in list) {
+      if (candidate == null) continue;
+      float distance = Vector3.Distance(candidate.transform.position, position);
       // Ties keep the earlier entry; an empty list yields null.
       if (distance >= closestDistance) continue;
-      nearest = o0;
+      nearest = candidate;
       closestDistance = distance;
     }
     return nearest;
