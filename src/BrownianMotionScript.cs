@@ -5,7 +5,6 @@ public class BrownianMotionScript : MonoBehaviour {
 
   void FixedUpdate() {
     // A fresh random push inside a sphere of radius Magnitude every physics step.
-    Vector3 a = Random.insideUnitSphere * Magnitude;
-    rigidbody.AddForce(a);
+    rigidbody.AddForce(Random.insideUnitSphere * Magnitude);
   }
 }

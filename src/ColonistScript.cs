@@ -69,7 +69,7 @@ public class ColonistScript : MonoBehaviour {
   void Gather() {
     if (!Resource) return;
     // Clamped at zero so an overfilled load never yields a negative amount.
-    float available = Mathf.Max(0, (MaxResources - Resources));
+    float available = Mathf.Max(0, MaxResources - Resources);
     if (available <= 0) return;
     float distance = Vector3.Distance(Resource.transform.position, t.position);
     if (distance > GatherRadius) return;

@@ -37,7 +37,7 @@ public class CrewScript : MonoBehaviour {
   /// </summary>
   public bool Add(GameObject o) {
     if (CrewNeeded) {
-      this.Crew++;
+      Crew++;
       if (CrewComplete && CrewCompleteEffect) Instantiate(CrewCompleteEffect, transform.position, transform.rotation);
       return true;
     }

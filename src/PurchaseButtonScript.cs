@@ -45,6 +45,6 @@ public class PurchaseButtonScript : MonoBehaviour
 		}
 
 		// Drawn over the same bounds as the toggle, so the cost overlays the icon.
-		GUI.Label(ButtonBounds, string.Empty + Purchaseable.Cost);
+		GUI.Label(ButtonBounds, Purchaseable.Cost.ToString());
 	}
 }
